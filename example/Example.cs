@@ -50,11 +50,14 @@ public static class Example
                 howTo.EndHowTo();
                 Console.WriteLine($"{Time.time,7:F2}s how-to-play screen closed");
             }
-            foreach (Transform enemy in GameObject.Find("Enemy Spawner").transform)
+            foreach (Transform enemy in spawner.transform)
                 if (enemies.Add(enemy))
                     Console.WriteLine($"{Time.time,7:F2}s {enemy.name,-15} spawnTimer {spawner.spawnTimer:F2}  moveSpeed {player.moveSpeed:F1}");
             if (healShown != healButton.activeSelf)
-                Console.WriteLine($"{Time.time,7:F2}s heal button shown: {healShown = healButton.activeSelf}");
+            {
+                healShown = healButton.activeSelf;
+                Console.WriteLine($"{Time.time,7:F2}s heal button shown: {healShown}");
+            }
             if (waveShown && GameObject.Find("Wave Attack") == null)
             {
                 waveShown = false;

@@ -166,8 +166,7 @@ namespace UnityEngine
             }
             foreach (var coroutine in coroutines.Where(c => !c.owner.gameObject.destroyed).ToList())
             {
-                var wait = coroutine.routine.Current;
-                bool ready = wait is WaitUntil until ? until.predicate() : coroutine.frame < frame && Time.time >= coroutine.until;
+                bool ready = coroutine.routine.Current is WaitUntil until ? until.predicate() : coroutine.frame < frame && Time.time >= coroutine.until;
                 if (ready) { coroutines.Remove(coroutine); Resume(coroutine); }
             }
             coroutines.RemoveAll(c => c.owner.gameObject.destroyed);

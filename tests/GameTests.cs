@@ -37,7 +37,7 @@ public class GameTests
         while (Time.time < end)
         {
             Scene.RunFrame(0.02f);
-            foreach (Transform enemy in GameObject.Find("Enemy Spawner").transform)
+            foreach (Transform enemy in spawner.transform)
                 if (seen.Add(enemy)) spawns.Add((enemy.name, Time.time));
         }
     }
