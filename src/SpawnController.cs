@@ -37,6 +37,7 @@ public class SpawnController : MonoBehaviour
                       Normal20, Normal21, Horde2, Horde3, Horde4, Horde5, Horde6, Horde7, Horde8, Tank3, Tank4, Normal22, Normal23, Normal24, Tank5;
 
     public bool allowSpawn = true;
+    private int pausesPending;
 
     /// <summary>
     /// The order of the Add calls sets the list indexes that the Random.Range bounds in each stage
@@ -94,13 +95,19 @@ public class SpawnController : MonoBehaviour
     public void StopSpawn()
     {
         allowSpawn = false;
+        pausesPending++;
         StartCoroutine(ResumeSpawn());
     }
 
+    // Only the last pause's resume re-enables spawning, so a later call gets its full 3 seconds.
     IEnumerator ResumeSpawn()
     {
         yield return new WaitForSeconds(3);
+        pausesPending--;
+        if (pausesPending == 0)
+        {
         allowSpawn = true;
+        }
     }
     void SpawnDC()
     {

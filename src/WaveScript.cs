@@ -36,7 +36,7 @@ public class WaveScript : MonoBehaviour
         float counter = 0;
 
         //Get current color
-        Color spriteColor = MyRenderer.material.color;
+        Color spriteColor = MyRenderer.color;
 
         while (counter < duration)
         {

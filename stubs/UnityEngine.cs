@@ -98,15 +98,9 @@ namespace UnityEngine
         public Vector2 velocity;
     }
 
-    public class Material
-    {
-        public Color color = new Color(1f, 1f, 1f, 1f);
-    }
-
     public class SpriteRenderer : Component
     {
         public Color color = new Color(1f, 1f, 1f, 1f);
-        public Material material = new Material();
     }
 
     public class MonoBehaviour : Component
