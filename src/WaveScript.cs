@@ -17,7 +17,7 @@ public class WaveScript : MonoBehaviour
     {
         rb = GetComponent<Rigidbody2D>();
         StartCoroutine(DestroyAfterTime());
-        spriteToFade = GetComponent<SpriteRenderer>() as SpriteRenderer;
+        spriteToFade = GetComponent<SpriteRenderer>();
         // The fade and the destroy delay are both 0.25 seconds, so the object is removed as its
         // alpha reaches 0.
         StartCoroutine(fadeOut(spriteToFade, 0.25f));
@@ -28,7 +28,7 @@ public class WaveScript : MonoBehaviour
         // Only the x velocity is overwritten, so vertical motion from physics is kept.
         rb.velocity = new Vector2(moveSpeed, rb.velocity.y);
         // Scale is forced back to 1 every frame, undoing any scale inherited or applied elsewhere.
-        transform.localScale = new UnityEngine.Vector3(1f, 1f, 1f);
+        transform.localScale = new Vector3(1f, 1f, 1f);
     }
 
     IEnumerator fadeOut(SpriteRenderer MyRenderer, float duration)
