@@ -74,7 +74,7 @@ public class SpawnController : MonoBehaviour
     {
        // Spawning and the timer countdown only begin once the how-to-play screen reports it has
        // ended.
-       yield return new WaitUntil(() => HTP.howToEnded == (true));
+       yield return new WaitUntil(() => HTP.howToEnded == true);
         InvokeRepeating("SpawnDC", 1f, 5f);
         timerCountdown = true;
     }
