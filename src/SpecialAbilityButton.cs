@@ -32,14 +32,14 @@ public class SpecialAbilityButton : MonoBehaviour
     public void Heal()
     {
         // The cooldown is measured against Time.time, so the first press succeeds immediately.
-        if (Time.time > nextPress && LM.playerHealthCount < 1000)
+        if (Time.time > nextPress && LM.playerHealthCount < LM.playerMaxHealth)
         {
         nextPress = Time.time + pressRate;
         LM.HealPlayer(healthToHeal);
         print("you're healed by 100 hp");
         print(LM.playerHealthCount);
         }
-        else if (LM.playerHealthCount >= 1000)
+        else if (LM.playerHealthCount >= LM.playerMaxHealth)
         {
             LM.playerHealthCount = LM.playerMaxHealth;
             print("you're at max health");
